@@ -14,7 +14,7 @@ public class TextCollectedHandler : MonoBehaviour
 
         foreach (Collectable collectable in myCollectables)
         {
-            collectable.onCollected = UpdateCollected;
+            collectable.onCollected += UpdateCollected;
         }
 
         // Starts at -1 so the first call shows 0 before any pickup.
