@@ -129,7 +129,9 @@ public class Aud_Script : MonoBehaviour
 	public void SFX(string name)
 	{
 		check();
-		// The name must be a key in Clips or the lookup throws.
+		// Clips are loaded from Resources/Audio on first use.
+		if(!Clips.ContainsKey(name))
+			Clips[name] = (AudioClip)Resources.Load("Audio/" + name);
 		BgMusic.PlayOneShot(Clips[name],1);
 	}
 	public void SFX(AudioClip clip)
