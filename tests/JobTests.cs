@@ -1,4 +1,6 @@
 // One short test a job of ../shared/JOBS.md, run through the scripts as the scenes join them.
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -197,6 +199,7 @@ public class JobTests : GameTest
         Assert.True(obtained.GetComponent<Animator>().GetBool("Collected"));
         Assert.Equal("Collected: 2 / 3", Find<Text>("CollectedText").text);
         Assert.Equal(speed + 1.6f, hunt.listOfBehaviours[0].maxSpeed, 3);
+        Assert.Equal(2, Object.FindObjectOfType<sayonaPort>().timerUpdate, 3);
         Click(8, 4);
         Until(() => Scene == 5);
         Assert.Contains(AudioSource.played, clip => clip.name == "Win");
@@ -321,8 +324,11 @@ public class JobTests : GameTest
     public void Job18_TiledTilesAnimateAndTakeTheirOpacity()
     {
         MeshRenderer tile = null, faded = null;
+        TextWriter console = Console.Error, log = new StringWriter();
+        Console.SetError(log);
         Host.Build(() =>
         {
+            Scenes.Make("Import").AddComponent<Tiled2Unity.ImportBehaviour>().ImportName = "town";
             tile = Scenes.Make("Tile").AddComponent<MeshRenderer>();
             Tiled2Unity.TileAnimator animator = tile.gameObject.AddComponent<Tiled2Unity.TileAnimator>();
             animator.StartTime = 0.2f;
@@ -333,6 +339,8 @@ public class JobTests : GameTest
         });
         Assert.Equal(0.5f, faded.material.GetColor("_Color").a);
         bool[] shown = Enumerable.Range(0, 50).Select(i => { Host.Frames(1); return tile.enabled; }).ToArray();
+        Console.SetError(console);
         Assert.Equal(new[] { 12, 37 }, new[] { 5, 12, 20, 37, 45 }.Where(frame => shown[frame]));
+        Assert.Equal(50, log.ToString().Split("ImportBehaviour town left in scene").Length - 1);
     }
 }
