@@ -45,13 +45,12 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
+        /// <summary>Of the component types, only RectTransform is taken: it becomes the transform.</summary>
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
             Host.objects.Add(this);
             transform = (Transform)Attach(components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform());
-            foreach (Type type in components.Where(t => t != typeof(RectTransform)))
-                Attach((Component)Activator.CreateInstance(type));
         }
 
         public bool activeSelf => active;
@@ -195,15 +194,13 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
