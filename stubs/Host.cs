@@ -81,7 +81,7 @@ namespace UnityEngine
             Physics2D.Step();
             Each("Update");
             foreach (Coroutine c in routines.ToArray())
-                if (c.awaited != null ? c.awaited.done : frame >= c.wakeFrame && time + 1e-6 >= c.wakeTime) Step(c);
+                if (routines.Contains(c) && (c.awaited != null ? c.awaited.done : frame >= c.wakeFrame && time + 1e-6 >= c.wakeTime)) Step(c);
             Each("LateUpdate");
             Renderer.CheckVisibility();
             SceneManager.LoadPending();

@@ -161,6 +161,7 @@ public class JobTests : GameTest
         Assert.Equal("Doña Rosa: Junte las reliquias antes de salir.", Tap());
         Until(() => Find<ToMousePosition>("Player").enabled);
         Assert.Null(manager.SelectedEvent);
+        Until(() => Object.FindObjectOfType<DialogueTextBoxSM>().hidden);
         Click(-5, 3);
         Assert.Null(GameObject.Find("SquareCollider"));
         Assert.Equal("SayonaIsComming", AudioSource.played.Last().name);
