@@ -88,8 +88,7 @@ namespace UnityEngine
             Flush();
         }
 
-        static List<MonoBehaviour> Live() =>
-            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(m => m.awake).ToList();
+        static IEnumerable<MonoBehaviour> Live() => Object.FindObjectsOfType<MonoBehaviour>().Where(m => m.awake).ToList();
 
         static void Each(string message)
         {
@@ -100,9 +99,8 @@ namespace UnityEngine
         internal static void AwakeAll()
         {
             if (building) return;
-            foreach (GameObject g in objects.Where(g => g.activeInHierarchy).ToList())
-                foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().Where(m => !m.awake).ToList())
-                    Awake(m);
+            foreach (MonoBehaviour m in Object.FindObjectsOfType<MonoBehaviour>().Where(m => !m.awake).ToList())
+                Awake(m);
         }
 
         internal static void Awake(MonoBehaviour m)
@@ -177,7 +175,7 @@ namespace UnityEngine
         {
             if (root.destroyed) return;
             List<GameObject> tree = root.Tree().ToList();
-            foreach (MonoBehaviour m in root.Scripts().Where(m => m.awake && m.isActiveAndEnabled).ToList())
+            foreach (MonoBehaviour m in root.Running().ToList())
                 Send(m, "OnDisable");
             root.transform.parent = null;
             foreach (GameObject g in tree)

@@ -59,7 +59,7 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (value == active) return;
-            List<MonoBehaviour> wasOn = Scripts().Where(m => m.awake && m.enabled && m.gameObject.activeInHierarchy).ToList();
+            List<MonoBehaviour> wasOn = Running().ToList();
             active = value;
             if (value)
                 Host.AwakeAll();
@@ -88,7 +88,9 @@ namespace UnityEngine
         internal IEnumerable<GameObject> Tree() =>
             new[] { this }.Concat(transform.children.ToArray().SelectMany(t => t.gameObject.Tree()));
 
-        internal IEnumerable<MonoBehaviour> Scripts() => Tree().SelectMany(g => g.components).OfType<MonoBehaviour>();
+        /// <summary>The awoken, enabled scripts of this object and its children while they are active.</summary>
+        internal IEnumerable<MonoBehaviour> Running() =>
+            Tree().SelectMany(g => g.components).OfType<MonoBehaviour>().Where(m => m.awake && m.isActiveAndEnabled);
 
         public static GameObject Find(string name) => Host.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
