@@ -85,6 +85,7 @@ public class DialogueTextBoxSM : MonoBehaviour
         {
             ChangeState("ShowingDTS");
             ((ShowingDTS)states["ShowingDTS"]).duration = duration;
+            ((ShowingDTS)states["ShowingDTS"]).actual = duration;
             // The coroutine only polls Go; Update does the transition, so this loop ends once the
             // fade reaches zero.
             while(states[currentState].Go()!="StayingDTS")
@@ -95,6 +96,7 @@ public class DialogueTextBoxSM : MonoBehaviour
         talkerName = name;
         ChangeState("SayingDTS");
         ((SayingDTS)states["SayingDTS"]).duration = duration;
+        ((SayingDTS)states["SayingDTS"]).actual = duration;
         while(states[currentState].Go()!="StayingDTS")
             yield return null;
 
@@ -333,8 +335,7 @@ public class SayingDTS : DialogueTextBoxState
         this.actual = duration;
         this.text = textBox.sayText;
         this.talkerName = textBox.talkerName;
-        // This overwrites the duration set by SayText, so typing always takes transitionDuration
-        // seconds.
+        // SayText sets its own duration and countdown after this.
         this.duration = textBox.transitionDuration;
     }
 

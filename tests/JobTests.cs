@@ -109,8 +109,8 @@ public class JobTests : GameTest
         DialogueTextBoxSM box = null;
         Host.Build(() => Scenes.Make("Test").AddComponent<DialogueTest>().textBox = box = Scenes.DialogueBox());
         Assert.Equal(0, box.dialoguePanel.alpha);
-        Host.Seconds(1.5f);
-        Assert.InRange(box.dialoguePanel.alpha, 0.1f, 0.9f);
+        Host.Seconds(0.5f);
+        Assert.InRange(box.dialoguePanel.alpha, 0.3f, 0.7f);
         Host.Seconds(1);
         Assert.Equal("Tomás Ibarra", box.dialogueNameText.text);
         Assert.StartsWith(box.dialogueText.text, "Hola soy un mujeriego");
@@ -124,6 +124,9 @@ public class JobTests : GameTest
         Assert.True(box.hidden);
         Assert.Equal(0, box.dialoguePanel.alpha);
         Assert.Equal("", box.dialogueText.text);
+        Host.Seconds(4.3f);
+        Assert.Equal("Tomás Ibarra", box.dialogueNameText.text);
+        Assert.InRange(box.dialogueText.text.Length, 20, 60);
     }
 
     [Fact]
