@@ -15,8 +15,8 @@ public class ToMousePosition : MonoBehaviour
 	void Update()
 	{
 
-		// Clicks on UI are ignored so panel buttons do not also move the player.
-		if (EventSystem.current.IsPointerOverGameObject(0))
+		// Clicks and touches on UI are ignored so panel buttons do not also move the player.
+		if (EventSystem.current.IsPointerOverGameObject() || EventSystem.current.IsPointerOverGameObject(0))
 			return;
 
 		if (Input.GetMouseButton(0) && !interacting)

@@ -18,7 +18,7 @@ namespace UnityEngine
         internal static int frame;
         internal static double time => frame * (double)Time.fixedDeltaTime;
 
-        /// <summary>What EventSystem.current.IsPointerOverGameObject answers.</summary>
+        /// <summary>What EventSystem.current.IsPointerOverGameObject answers for the mouse.</summary>
         public static bool PointerOverUI;
         /// <summary>Set by Application.Quit; no frame runs after it.</summary>
         public static bool QuitRequested { get; internal set; }

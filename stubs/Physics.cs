@@ -222,6 +222,9 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; } = new EventSystem();
 
-        public bool IsPointerOverGameObject(int pointerId) => Host.PointerOverUI;
+        // The host has a mouse only: its pointer id is -1, as in Unity; touches (0 and up) are never over UI.
+        public bool IsPointerOverGameObject(int pointerId) => pointerId == -1 && Host.PointerOverUI;
+
+        public bool IsPointerOverGameObject() => IsPointerOverGameObject(-1);
     }
 }
