@@ -118,9 +118,9 @@ public class FollowBehaviours : MonoBehaviour
 
 		Vector3 predictedMoveVector = (Vector3)target.GetComponent<Rigidbody2D>().velocity * (1 +  time);
 
-		// Aims at the point opposite the predicted move, still by following, not fleeing.
-		Vector3 predictedTarget = (target.transform.position - predictedMoveVector);
+		// Flees from the point the target is predicted to reach, as Ambush follows it.
+		Vector3 predictedTarget = (target.transform.position + predictedMoveVector);
 
-		Follow(ia, predictedTarget, followBehave);
+		Flee(ia, predictedTarget, followBehave);
 	}
 }

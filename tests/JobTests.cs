@@ -265,6 +265,11 @@ public class JobTests : GameTest
         FollowBehaviours.Behave(hunter, prey, ambush);
         Vector2 velocity = hunter.GetComponent<Rigidbody2D>().velocity;
         Assert.True(velocity.x > 0 && velocity.y > 0);
+        hunter.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        ambush._followType = FollowType.flee_ambush;
+        FollowBehaviours.Behave(hunter, prey, ambush);
+        velocity = hunter.GetComponent<Rigidbody2D>().velocity;
+        Assert.True(velocity.x < 0 && velocity.y < 0);
     }
 
     [Fact]
