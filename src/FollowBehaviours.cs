@@ -103,7 +103,7 @@ public class FollowBehaviours : MonoBehaviour
 		float time = magnitud / followBehave.maxSpeed;
 
 		// Needs a Rigidbody2D on the target. Velocity 2 with time 3 gives an 8-unit lead.
-		Vector3 predictedMoveVector = (Vector3)target.GetComponent<Rigidbody2D>().velocity * (1 + time);
+		Vector3 predictedMoveVector = target.GetComponent<Rigidbody2D>().velocity * (1 + time);
 
 		Vector3 predictedTarget = (target.transform.position + predictedMoveVector);
 
@@ -116,7 +116,7 @@ public class FollowBehaviours : MonoBehaviour
 
 		float time = magnitud / followBehave.maxSpeed;
 
-		Vector3 predictedMoveVector = (Vector3)target.GetComponent<Rigidbody2D>().velocity * (1 +  time);
+		Vector3 predictedMoveVector = target.GetComponent<Rigidbody2D>().velocity * (1 +  time);
 
 		// Flees from the point the target is predicted to reach, as Ambush follows it.
 		Vector3 predictedTarget = (target.transform.position + predictedMoveVector);
