@@ -90,7 +90,7 @@ public class Interactuable_Event : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.tag == "Player")
+        if (other.tag == GlobalVariables.TAG_PLAYER)
         {
             if (rend != null)
             {
@@ -112,7 +112,7 @@ public class Interactuable_Event : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D other)
     {
-        if (other.tag == "Player")
+        if (other.tag == GlobalVariables.TAG_PLAYER)
         {
             if (rend != null)
             {

@@ -25,7 +25,7 @@ public class SquareCollider : MonoBehaviour
 	
 	void OnCollisionEnter2D(Collision2D other)
 	{
-		if(other.collider.tag == "Player")
+		if(other.collider.tag == GlobalVariables.TAG_PLAYER)
 		{			
 				// Every collision with the player starts the dialogue again.
 				StartCoroutine(StartDialogue(interactText,nameText));

@@ -7,7 +7,7 @@ public class TownHide : MonoBehaviour
     /// When the player leaves, this area deactivates and sayona activates.
     /// </summary>
     private void OnTriggerExit2D(Collider2D other) {
-        if (other.tag == "Player") {
+        if (other.tag == GlobalVariables.TAG_PLAYER) {
             this.gameObject.SetActive(false);
             sayona.SetActive(true);
         }
